@@ -162,8 +162,9 @@ namespace MediaWiki.MediaWikiConverter.Utilities.Logging.Writers
 
         public override void Write(LogEntry logEntry)
         {
-            // Every log entry is written with event id 0.
-            TraceEvent(GetTraceEventType(logEntry.LogLevel), 0, FormatMessage(logEntry));
+            // Every log entry is written with event id 0. Null args pass the message to the
+            // listeners as it is, so braces in it are not read as format items.
+            TraceEvent(GetTraceEventType(logEntry.LogLevel), 0, FormatMessage(logEntry), null);
         }
     }
 }
