@@ -74,8 +74,8 @@ namespace MediaWiki.MediaWikiConverter.Utilities.Registry
 
             for (var i = 1; i < keys.Length; i++)
             {
-                // Subkeys are opened writable so that values can be set on the final key.
-                var newKey = currentKey.OpenSubKey(keys[i], true);
+                // Subkeys are opened writable only when setting, so that reading needs no write access.
+                var newKey = currentKey.OpenSubKey(keys[i], createMissingKeys);
 
                 if (newKey == null)
                 {
