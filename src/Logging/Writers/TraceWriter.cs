@@ -116,45 +116,45 @@ namespace MediaWiki.MediaWikiConverter.Utilities.Logging.Writers
             }
             else if (args == null)
             {
-                foreach (TraceListener listener2 in Trace.Listeners)
+                foreach (TraceListener listener in Trace.Listeners)
                 {
-                    if (!listener2.IsThreadSafe)
+                    if (!listener.IsThreadSafe)
                     {
                         // Locks the listener object itself so that concurrent callers cannot
                         // interleave writes to that listener.
-                        lock (listener2)
+                        lock (listener)
                         {
-                            listener2.TraceEvent(eventCache, AppName, eventType, id, format);
+                            listener.TraceEvent(eventCache, AppName, eventType, id, format);
                             if (Trace.AutoFlush)
-                                listener2.Flush();
+                                listener.Flush();
                         }
                     }
                     else
                     {
-                        listener2.TraceEvent(eventCache, AppName, eventType, id, format);
+                        listener.TraceEvent(eventCache, AppName, eventType, id, format);
                         if (Trace.AutoFlush)
-                            listener2.Flush();
+                            listener.Flush();
                     }
                 }
             }
             else
             {
-                foreach (TraceListener listener3 in Trace.Listeners)
+                foreach (TraceListener listener in Trace.Listeners)
                 {
-                    if (!listener3.IsThreadSafe)
+                    if (!listener.IsThreadSafe)
                     {
-                        lock (listener3)
+                        lock (listener)
                         {
-                            listener3.TraceEvent(eventCache, AppName, eventType, id, format, args);
+                            listener.TraceEvent(eventCache, AppName, eventType, id, format, args);
                             if (Trace.AutoFlush)
-                                listener3.Flush();
+                                listener.Flush();
                         }
                     }
                     else
                     {
-                        listener3.TraceEvent(eventCache, AppName, eventType, id, format, args);
+                        listener.TraceEvent(eventCache, AppName, eventType, id, format, args);
                         if (Trace.AutoFlush)
-                            listener3.Flush();
+                            listener.Flush();
                     }
                 }
             }
