@@ -57,8 +57,7 @@ namespace MediaWiki.MediaWikiConverter.Utilities.Logging.Writers
                 {
                     // Asserts read access to the Path environment variable before the command line
                     // is read.
-                    var p = new EnvironmentPermission(EnvironmentPermissionAccess.Read, "Path");
-                    p.Assert();
+                    new EnvironmentPermission(EnvironmentPermissionAccess.Read, "Path").Assert();
                     // Keeps only the file name of the executable. For example, "C:\Tools\conv.exe"
                     // becomes "conv.exe".
                     _appName = Path.GetFileName(Environment.GetCommandLineArgs()[0]);
