@@ -77,7 +77,7 @@ namespace MediaWiki.MediaWikiConverter.Utilities.Logging
         {
             ValidationUtils.ArgumentNotNull(ex, "ex");
 
-            Logger.LogException(MediaWiki.MediaWikiConverter.Utilities.Logging.LogLevel.Error, "Trace Error: " + FormatMessage(Message, Category), ex, new[] { Category });
+            Logger.LogException(LogLevel.Error, "Trace Error: " + FormatMessage(Message, Category), ex, Category);
         }
 
         private string FormatMessage(string message, string category)
