@@ -115,7 +115,7 @@ namespace MediaWiki.MediaWikiConverter.Utilities.Logging
         {
             // Decimal division avoids floating-point error. For example, 1234 ms gives 1.234
             // seconds, rounded to at most 6 places.
-            var timeElapsed = Convert.ToDecimal(milliseconds) / new decimal(1000);
+            var timeElapsed = milliseconds / 1000m;
 
             return Math.Round(timeElapsed, 6);
         }
