@@ -76,7 +76,7 @@ namespace MediaWiki.MediaWikiConverter.Utilities.Logging.Writers
         /// <param name="format">The formatted string that contains zero or more
         /// format items, which correspond to objects in the <paramref name="args"/>
         /// array.</param>
-        /// <param name="args">An <see cref="T:System.Object"/> array containing zero or
+        /// <param name="args">An <see cref="object"/> array containing zero or
         /// more objects to format.</param>
         public static void TraceEvent(TraceEventType eventType, int id, string format, params object[] args)
         {
